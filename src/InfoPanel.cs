@@ -194,6 +194,7 @@ public class InfoPanel : MonoBehaviour
         ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
         this.gameObject.SetActive(true);
         TabsActivate(false, true,false,false,false);
+        PreparePayslip();
     }
 
     string jsonData(WWW url)
@@ -484,42 +485,42 @@ public class InfoPanel : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case GameUtil.GameType.TC1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" 
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" 
                     + GameController.Instance.userName + "&game=TC1&fromDate=" 
-                    + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameS2W1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameS2W2:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
             case GameUtil.GameType.DCI1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.AB1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameJJ1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.Game16C:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.RT1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.ABC1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.TFC1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             default:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username="
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username="
                     + GameController.Instance.userName + "&game=TC1&fromDate=" + fDate + "&toDate=" + tDate +
-                    "&time=" + time + "offset=" + currentOffset;
+                    "&time=" + time + "&offset=" + currentOffset;
                 break;
         }
         
@@ -549,40 +550,40 @@ public class InfoPanel : MonoBehaviour
             switch (UIManager.Instance.gameType)
             {
                 case GameUtil.GameType.TC1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.GameS2W1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.GameS2W2:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.DOUBLE_CHANCE:
                 case GameUtil.GameType.DCI1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.AB1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.GameJJ1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.Game16C:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.RT1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.ABC1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameUtil.GameType.TFC1:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "offset=" + currentOffset;
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 default:
-                    url = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username="
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username="
                         + GameController.Instance.userName + "&game=TC1&fromDate=" + fDate + "&toDate=" + tDate +
-                        "&time=" + time + "offset=" + currentOffset;
+                        "&time=" + time + "&offset=" + currentOffset;
                     break;
             }
             
@@ -604,32 +605,32 @@ public class InfoPanel : MonoBehaviour
             switch (UIManager.Instance.gameType)
             {
                 case GameUtil.GameType.TC1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.GameS2W1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.GameS2W2:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.DOUBLE_CHANCE:
                 case GameUtil.GameType.DCI1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.AB1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.GameJJ1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.RT1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.TFC1:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 default:
-                    turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                         GameController.Instance.userName + "&game=TC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
             }
@@ -671,34 +672,34 @@ public class InfoPanel : MonoBehaviour
         {
             case GameUtil.GameType.TC1:
             default:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username="
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username="
                         + GameController.Instance.userName + "&game=TC1&fromDate=" + time + "&toDate=" + time1 +
-                        "&time=" + time2 + "offset=" + currentOffset;
+                        "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameS2W1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameS2W2:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
             case GameUtil.GameType.DCI1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.AB1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameJJ1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.Game16C:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.RT1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.TFC1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
         }
         Debug.Log(turl);
@@ -751,31 +752,31 @@ public class InfoPanel : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case GameUtil.GameType.TC1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=TC1&time=" + time;
                 break;
             case GameUtil.GameType.GameS2W1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=STW1&time=" + time;
                 break;
             case GameUtil.GameType.GameS2W2:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=STW1&time=" + time;
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=DC1&time=" + time;
                 break;
             case GameUtil.GameType.GameJJ1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=JJ1&time=" + time;
                 break;
             case GameUtil.GameType.RT1:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=RT1&time=" + time;
                 break;
             default:
-                turl = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                         GameController.Instance.userName + "&game=TC1&time=" + time;
                 break;
         }
@@ -909,7 +910,8 @@ public class InfoPanel : MonoBehaviour
                 historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
                 ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
                 ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
-				UIManager.Instance.game.GetComponent<TC1.Game>().infoTextMsg.text=string.Empty;
+				if (UIManager.Instance.game.GetComponent<TC1.Game>())
+					UIManager.Instance.game.GetComponent<TC1.Game>().infoTextMsg.text=string.Empty;
                 this.gameObject.SetActive(true);
                 TabsActivate(false, false, true, false, false);
                 betDetailsTab.SetActive(false);

@@ -39,7 +39,7 @@ public class Loader : MonoBehaviour
 		string data = string.Empty;
 		// The version check runs before the scene loads; a failed request leaves the loader on the
 		// error alert with no retry.
-		string versionUrl = "http://203.0.113.10:9097/api/gameHistoryREST/getversion";
+		string versionUrl = "http://" + Constants.SERVER_IP + ":9097/api/gameHistoryREST/getversion";
 		WWW www = new WWW (versionUrl);
 		while (!www.isDone) {
 			yield return null;

@@ -168,8 +168,8 @@ namespace Aptitude
 					UIManager.Instance.alertDialog.SetActive (true);
 				} else
 				{
-					// Below the threshold the timer is corrected by the lag rounded up, e.g. 1300
-					// ms adds 2 s.
+					// Below the threshold the timer is moved on by the lag rounded up, e.g. 1300
+					// ms takes 2 s off the countdown.
 					UIManager.Instance.UpdateGameTimer (Mathf.CeilToInt (lagSec));
 				}
 				// Set on both paths so later pings are ignored until something clears the flag.

@@ -1,0 +1,358 @@
+// Stand-in for the Unity engine: UnityEngine.Events (UnityEvent), UnityEngine.EventSystems
+// (EventSystem, event data, pointer/select handlers), UnityEngine.UI (Graphic, Text, Image,
+// Selectable, Button, Toggle, InputField, Slider) and the global LeanTween class.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction ();
+	public delegate void UnityAction<T0> (T0 arg0);
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		internal abstract UnityEventBase CloneEvent ();
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		List<UnityAction> calls = new List<UnityAction> ();
+		public void AddListener (UnityAction call) { calls.Add (call); }
+		public void RemoveListener (UnityAction call) { calls.Remove (call); }
+		public void RemoveAllListeners () { calls.Clear (); }
+
+		public void Invoke ()
+		{
+			foreach (UnityAction a in calls.ToArray ())
+				a ();
+		}
+
+		internal override UnityEventBase CloneEvent ()
+		{
+			UnityEvent e = (UnityEvent)MemberwiseClone ();
+			e.calls = new List<UnityAction> (calls);
+			return e;
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		List<UnityAction<T0>> calls = new List<UnityAction<T0>> ();
+		public void AddListener (UnityAction<T0> call) { calls.Add (call); }
+		public void RemoveListener (UnityAction<T0> call) { calls.Remove (call); }
+		public void RemoveAllListeners () { calls.Clear (); }
+
+		public void Invoke (T0 arg0)
+		{
+			foreach (UnityAction<T0> a in calls.ToArray ())
+				a (arg0);
+		}
+
+		internal override UnityEventBase CloneEvent ()
+		{
+			UnityEvent<T0> e = (UnityEvent<T0>)MemberwiseClone ();
+			e.calls = new List<UnityAction<T0>> (calls);
+			return e;
+		}
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler
+	{
+	}
+
+	public interface IPointerClickHandler : IEventSystemHandler
+	{
+		void OnPointerClick (PointerEventData eventData);
+	}
+
+	public interface ISelectHandler : IEventSystemHandler
+	{
+		void OnSelect (BaseEventData eventData);
+	}
+
+	public interface IDeselectHandler : IEventSystemHandler
+	{
+		void OnDeselect (BaseEventData eventData);
+	}
+
+	public class BaseEventData
+	{
+		public BaseEventData (EventSystem eventSystem) { this.eventSystem = eventSystem; }
+		public EventSystem eventSystem { get; private set; }
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public PointerEventData (EventSystem eventSystem) : base (eventSystem) { }
+	}
+
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		public virtual bool IsActive () { return isActiveAndEnabled; }
+	}
+
+	public class EventSystem : UIBehaviour
+	{
+		static readonly List<EventSystem> systems = new List<EventSystem> ();
+		GameObject selected;
+		public static EventSystem current { get { return systems.Count > 0 ? systems [0] : null; } }
+		internal static void ResetStatic () { systems.Clear (); }
+
+		internal static void Forget (List<GameObject> gone)
+		{
+			foreach (EventSystem es in systems)
+				if (!ReferenceEquals (es.selected, null) && gone.Contains (es.selected))
+					es.selected = null;
+		}
+
+		public GameObject currentSelectedGameObject { get { return selected ? selected : null; } }
+
+		public void SetSelectedGameObject (GameObject selected)
+		{
+			SetSelectedGameObject (selected, new BaseEventData (this));
+		}
+
+		// Deselects the old object (an InputField being edited ends its edit) and selects the new.
+		public void SetSelectedGameObject (GameObject selected, BaseEventData pointer)
+		{
+			if (ReferenceEquals (this.selected, selected))
+				return;
+			GameObject old = this.selected;
+			this.selected = selected;
+			if (old)
+				foreach (IDeselectHandler h in old.GetComponents<IDeselectHandler> ())
+					h.OnDeselect (pointer);
+			if (selected)
+				foreach (ISelectHandler h in selected.GetComponents<ISelectHandler> ())
+					h.OnSelect (pointer);
+		}
+
+		void OnEnable ()
+		{
+			if (!systems.Contains (this))
+				systems.Add (this);
+		}
+
+		void OnDisable () { systems.Remove (this); }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : UIBehaviour
+	{
+		public virtual Color color { get; set; } = Color.white;
+	}
+
+	public class MaskableGraphic : Graphic
+	{
+	}
+
+	public class Text : MaskableGraphic
+	{
+		string value = "";
+
+		public virtual string text {
+			get { return value; }
+			set { this.value = value ?? ""; }
+		}
+
+		public int fontSize { get; set; } = 14;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		float fill = 1f;
+		public Sprite sprite { get; set; }
+
+		public float fillAmount {
+			get { return fill; }
+			set { fill = Mathf.Clamp01 (value); }
+		}
+	}
+
+	public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
+	{
+		bool isInteractable = true;
+
+		public bool interactable {
+			get { return isInteractable; }
+			set { isInteractable = value; }
+		}
+
+		public virtual bool IsInteractable () { return isInteractable; }
+
+		// Navigation "down": the next active, interactable Selectable below this one in its parent.
+		public Selectable FindSelectableOnDown ()
+		{
+			Transform p = transform.parent;
+			if (p == null)
+				return null;
+			for (int i = transform.GetSiblingIndex () + 1; i < p.childCount; i++) {
+				GameObject g = p.GetChild (i).gameObject;
+				if (!g.activeInHierarchy)
+					continue;
+				Selectable s = g.GetComponent<Selectable> () ?? g.GetComponentInChildren<Selectable> ();
+				if (s != null && s.IsActive () && s.IsInteractable ())
+					return s;
+			}
+			return null;
+		}
+
+		public virtual void Select ()
+		{
+			EventSystem es = EventSystem.current;
+			if (es != null)
+				es.SetSelectedGameObject (gameObject);
+		}
+
+		public virtual void OnSelect (BaseEventData eventData) { }
+		public virtual void OnDeselect (BaseEventData eventData) { }
+	}
+
+	public class Button : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent ();
+
+		public virtual void OnPointerClick (PointerEventData eventData)
+		{
+			if (IsActive () && IsInteractable ())
+				onClick.Invoke ();
+		}
+	}
+
+	public class Toggle : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class ToggleEvent : UnityEvent<bool>
+		{
+		}
+
+		bool on;
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent ();
+
+		public bool isOn {
+			get { return on; }
+			set {
+				if (on == value)
+					return;
+				on = value;
+				onValueChanged.Invoke (value);
+			}
+		}
+
+		public void SetIsOnWithoutNotify (bool value) { on = value; }
+
+		public virtual void OnPointerClick (PointerEventData eventData)
+		{
+			if (IsActive () && IsInteractable ())
+				isOn = !isOn;
+		}
+	}
+
+	public class InputField : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class OnChangeEvent : UnityEvent<string>
+		{
+		}
+
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string>
+		{
+		}
+
+		string value = "";
+		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent ();
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent ();
+		public bool isFocused { get; private set; }
+
+		public string text {
+			get { return value; }
+			set {
+				string v = value ?? "";
+				if (this.value == v)
+					return;
+				this.value = v;
+				onValueChanged.Invoke (v);
+			}
+		}
+
+		public void ActivateInputField ()
+		{
+			if (IsActive () && IsInteractable ())
+				isFocused = true;
+		}
+
+		public void DeactivateInputField ()
+		{
+			if (!isFocused)
+				return;
+			isFocused = false;
+			onEndEdit.Invoke (value);
+		}
+
+		public virtual void OnPointerClick (PointerEventData eventData)
+		{
+			Select ();
+			ActivateInputField ();
+		}
+
+		public override void OnDeselect (BaseEventData eventData) { DeactivateInputField (); }
+	}
+
+	public class Slider : Selectable
+	{
+		[Serializable]
+		public class SliderEvent : UnityEvent<float>
+		{
+		}
+
+		float current;
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent ();
+		public float minValue { get; set; } = 0f;
+		public float maxValue { get; set; } = 1f;
+
+		public float value {
+			get { return current; }
+			set {
+				float v = Mathf.Clamp (value, minValue, maxValue);
+				if (v == current)
+					return;
+				current = v;
+				onValueChanged.Invoke (v);
+			}
+		}
+	}
+}
+
+// Stand-in for the LeanTween tweening library: color() sets the end colour at once.
+public class LeanTween
+{
+	public static LTDescr color (RectTransform rectTrans, Color to, float time)
+	{
+		Graphic g = rectTrans != null ? rectTrans.GetComponent<Graphic> () : null;
+		if (g != null)
+			g.color = to;
+		return new LTDescr ();
+	}
+}
+
+public class LTDescr
+{
+}
