@@ -414,6 +414,11 @@ namespace GameUtil
 				}
 			}
 			UIManager.Instance.UpdateBalance (bal);
+			GameHistory ticket = FindTicket (GameController.Instance.ticketID);
+			if (ticket != null && ticket.luckyNo == string.Empty) {
+				ticket.luckyNo = luckyNumber;
+				ticket.winChips = winAmount;
+			}
 			previousBet = new Dictionary<string, int> (seatBetDict);
 			previousGroupBet = new Dictionary<string, int> (groupBetDict);
 			ClearBets ();
