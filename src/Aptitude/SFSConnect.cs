@@ -75,7 +75,7 @@ namespace Aptitude
 
 		void OnConnectionLost (BaseEvent evt)
 		{
-			LoginFailed ("Connection to server lost");
+			LoginFailed ("Unable to connect server...");
 		}
 
 		void OnLogin (BaseEvent evt)

@@ -82,8 +82,8 @@ namespace GameServer
 		public int Id, SpinNo, GameId;
 		public string Name;
 		public Game Game;
-		public bool Open;
-		public DateTime BetEnd, DrawEnd;
+		public bool Open, Drawn;
+		public DateTime BetEnd, DrawEnd, ShowEnd;
 		public Dictionary<Account, List<Bet>> Bets = new Dictionary<Account, List<Bet>> ();
 		public List<Ticket> RoundTickets = new List<Ticket> ();
 		public List<Draw> Draws = new List<Draw> ();
@@ -520,8 +520,11 @@ namespace GameServer
 						}
 						if (room.Open && now >= room.BetEnd) {
 							CloseBetting (room);
-						} else if (!room.Open && now >= room.DrawEnd) {
+						} else if (!room.Open && !room.Drawn && now >= room.DrawEnd) {
 							Result (room);
+							room.Drawn = true;
+						} else if (room.Drawn && now >= room.ShowEnd) {
+							// The result stays on show for a while before the next round opens.
 							NewRound (room);
 							SFSObject reset = new SFSObject ();
 							PutRound (reset, room);
@@ -544,6 +547,8 @@ namespace GameServer
 			room.Open = true;
 			room.BetEnd = DateTime.Now.AddSeconds (settings.RoundSeconds);
 			room.DrawEnd = room.BetEnd.AddSeconds (settings.RoundSeconds / 4);
+			room.ShowEnd = room.DrawEnd.AddSeconds (settings.RoundSeconds / 4);
+			room.Drawn = false;
 			room.Bets.Clear ();
 			room.RoundTickets.Clear ();
 		}
