@@ -43,7 +43,7 @@ public class ConnectionTests
 public class LagRuleTests
 {
 	// The lag rule in GameController.OnPingPong: up to 5 s the countdown moves on by the lag
-	// rounded up, once until init clears the flag; over 5 s the game is left.
+	// rounded up, once until the server's countdown sets it again; over 5 s the game is left.
 	[Fact]
 	public void LagMovesTheTimerUpToFiveSecondsAndLeavesTheGameAbove ()
 	{

@@ -54,7 +54,6 @@ namespace GameUtil
 		public Text spinHistoryTxt;
 		public Text rulesTxt;
 
-		string roomName;
 		bool bettingOpen;
 		int singleBetLimit, doubleBetLimit, tripleBetLimit;
 		float tick;
@@ -63,7 +62,6 @@ namespace GameUtil
 
 		public void Init (string rName)
 		{
-			roomName = rName;
 			seatBetDict = new Dictionary<string, int> ();
 			groupBetDict = new Dictionary<string, int> ();
 			previousBet = new Dictionary<string, int> ();
@@ -99,15 +97,16 @@ namespace GameUtil
 			timerTxt.text = gameTime.ToString ();
 		}
 
+		// The server's countdown: the next ping's lag corrects it (GameController.OnPingPong).
 		public void UpdateCurrentTimeResponse (int sec)
 		{
+			GameController.Instance.lagProcessed = false;
 			gameTime = sec;
 			timerTxt.text = sec.ToString ();
 		}
 
 		public void UpdateInitResponse (int balance, int inplay, string roomID, int gameTime, string rules, int singleBetLimit, int doubleBetLimit, int tripleBetLimit, bool powerSpinMode, int powerSpinValue, List<SpinHistory> spinHistory, bool gameStarted, string spinID, string drawT, bool autoC)
 		{
-			GameController.Instance.lagProcessed = false;
 			this.singleBetLimit = singleBetLimit;
 			this.doubleBetLimit = doubleBetLimit;
 			this.tripleBetLimit = tripleBetLimit;
