@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -22,13 +23,7 @@ namespace PrinterComponents
 			page.AppendLine ("Ticket ID: " + ticket.ticketId);
 			page.AppendLine ("Ticket Time: " + ticket.ticketTime);
 			page.AppendLine ("Draw Time: " + ticket.DrawTime);
-			foreach (Bets bet in ticket.BetS) {
-				page.AppendLine (bet.seatNo + " : " + bet.chips);
-			}
-			foreach (Bets bet in ticket.BetD) {
-				page.AppendLine (bet.seatNo + " : " + bet.chips);
-			}
-			foreach (Bets bet in ticket.BetT) {
+			foreach (Bets bet in ticket.BetS.Concat (ticket.BetD).Concat (ticket.BetT)) {
 				page.AppendLine (bet.seatNo + " : " + bet.chips);
 			}
 			foreach (GroupBets bet in ticket.GroupBs) {
