@@ -508,6 +508,9 @@ public class InfoPanel : MonoBehaviour
             case GameUtil.GameType.Game16C:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
+            case GameUtil.GameType.Game52C:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
+                break;
             case GameUtil.GameType.RT1:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
@@ -571,6 +574,9 @@ public class InfoPanel : MonoBehaviour
                 case GameUtil.GameType.Game16C:
                     url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
+                case GameUtil.GameType.Game52C:
+                    url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
+                    break;
                 case GameUtil.GameType.RT1:
                     url = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                     break;
@@ -623,8 +629,17 @@ public class InfoPanel : MonoBehaviour
                 case GameUtil.GameType.GameJJ1:
                     turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
+                case GameUtil.GameType.Game16C:
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    break;
+                case GameUtil.GameType.Game52C:
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=FC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    break;
                 case GameUtil.GameType.RT1:
                     turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
+                    break;
+                case GameUtil.GameType.ABC1:
+                    turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
                     break;
                 case GameUtil.GameType.TFC1:
                     turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + tempDate + "&toDate=" + tempDate + "&time=" + time;
@@ -695,8 +710,14 @@ public class InfoPanel : MonoBehaviour
             case GameUtil.GameType.Game16C:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
+            case GameUtil.GameType.Game52C:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                break;
             case GameUtil.GameType.RT1:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                break;
+            case GameUtil.GameType.ABC1:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.TFC1:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
@@ -764,16 +785,37 @@ public class InfoPanel : MonoBehaviour
                     GameController.Instance.userName + "&game=STW1&time=" + time;
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
+            case GameUtil.GameType.DCI1:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=DC1&time=" + time;
+                break;
+            case GameUtil.GameType.AB1:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    GameController.Instance.userName + "&game=AB1&time=" + time;
                 break;
             case GameUtil.GameType.GameJJ1:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=JJ1&time=" + time;
                 break;
+            case GameUtil.GameType.Game16C:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    GameController.Instance.userName + "&game=SC1&time=" + time;
+                break;
+            case GameUtil.GameType.Game52C:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    GameController.Instance.userName + "&game=FC1&time=" + time;
+                break;
             case GameUtil.GameType.RT1:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
                     GameController.Instance.userName + "&game=RT1&time=" + time;
+                break;
+            case GameUtil.GameType.ABC1:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    GameController.Instance.userName + "&game=ABC1&time=" + time;
+                break;
+            case GameUtil.GameType.TFC1:
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    GameController.Instance.userName + "&game=TFC1&time=" + time;
                 break;
             default:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/listTodayGames?username=" +

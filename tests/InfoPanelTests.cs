@@ -142,6 +142,25 @@ public class InfoPanelTests
 	}
 
 	[Fact]
+	public void FC1sHistoryAndResultsAreFC1s ()
+	{
+		using (App app = new App (new ServerSettings { RoundSeconds = 4 })) {
+			app.Login ();
+			app.EnterGame ("FC1");
+			app.WaitForOpenRound ("FC1");
+			string round = App.Text ("Canvas/FC1/roomIdTxt");
+			app.Bet ("FC1", 10, "07");
+			string ticket = app.WaitForTicket ("FC1");
+			app.WaitFor (() => App.Text ("Canvas/FC1/roomIdTxt") != round, 5, "the next round");
+			string fc = "Canvas/FC1/InfoPanel/";
+			app.Do ("click Canvas/FC1/Info");
+			app.WaitFor (fc + "History/Tickets/Viewport/Content/" + ticket + "/TicketID [Text]", 5);
+			app.Do ("click " + fc + "ResultTab");
+			app.WaitFor (fc + "Results/Results/Viewport/Content/0R/Result [Text] \"" + App.Text ("Canvas/FC1/resultTxt") + "\"", 5);
+		}
+	}
+
+	[Fact]
 	public void PayCheckListsTheCurrentBetsWithTheirPrizes ()
 	{
 		using (App app = Playing (120)) {
