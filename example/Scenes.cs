@@ -190,7 +190,8 @@ public static class Scenes
 		header.lobbyTxt = ui.lobbyText;
 		ui.tripleChanceTab = Btn (headerObj.transform, "GameTab", null).gameObject;
 		ui.GameNameTxt = Label (ui.tripleChanceTab.transform, "Text", "");
-		header.closeGameBtn = Btn (headerObj.transform, "CloseGame", null);
+		header.closeGameBtn = Btn (headerObj.transform, "CloseGame", Application.Quit);
+		Btn (headerObj.transform, "Minimize", ui.OnMinimizeButtonClick);
 		ui.keyBtn = Btn (headerObj.transform, "KeyButton", () => ui.passwordDialog.SetActive (true)).gameObject;
 		ui.gameVersion = new[] { Label (headerObj.transform, "Version", "") };
 
@@ -286,6 +287,8 @@ public static class Scenes
 		game.winLabel = Make ("WinLabel", g, false);
 		game.winTxt = Label (game.winLabel.transform, "Win", "");
 		game.infoPanel = BuildInfoPanel (g);
+		// The pay check prices digit seats only (InfoPanel.PreparePayslip).
+		game.infoPanel.GetComponent<InfoPanel> ().payBtn.gameObject.SetActive (Array.IndexOf (new[] { "TC1", "STW1", "STW2", "DC1", "DCI1" }, name) >= 0);
 		game.rulesTxt = Label (game.infoPanel.GetComponent<InfoPanel> ().rulesTab.transform, "Text", "");
 	}
 

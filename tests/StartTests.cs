@@ -1,5 +1,8 @@
-// Start (version check), login, remember-me and the password change: Loader, Login, LobbyCS.
+// Start (version check), login, remember-me, the password change and closing: Loader, Login, LobbyCS, the header.
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -44,6 +47,20 @@ public class StartTests
 			Assert.False (App.Shown ("Canvas/Front/Login/LoginButton"));
 			Assert.Equal ("LOBBY", App.Text ("Canvas/Header/gameNameTxt"));
 			Assert.Equal ("interactable", App.State ("Canvas/Header/KeyButton"));
+		}
+	}
+
+	[Fact]
+	public void CloseGameEndsThePlayerAndTheServerSession ()
+	{
+		using (App app = new App ()) {
+			app.Login ();
+			app.EnterGame ("TC1");
+			IList sessions = (IList)typeof (Server).GetField ("sessions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (app.Server);
+			Assert.Equal (1, sessions.Count);
+			app.Do ("click Canvas/Header/CloseGame");
+			app.WaitFor (() => !Player.Running, 5, "the player's end");
+			Assert.True (SpinWait.SpinUntil (() => sessions.Count == 0, 5000), "the server kept the session");
 		}
 	}
 
