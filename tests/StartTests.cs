@@ -57,7 +57,7 @@ public class StartTests
 			app.Login ();
 			app.EnterGame ("TC1");
 			IList sessions = (IList)typeof (Server).GetField ("sessions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (app.Server);
-			Assert.Equal (1, sessions.Count);
+			Assert.Single (sessions);
 			app.Do ("click Canvas/Header/CloseGame");
 			app.WaitFor (() => !Player.Running, 5, "the player's end");
 			Assert.True (SpinWait.SpinUntil (() => sessions.Count == 0, 5000), "the server kept the session");

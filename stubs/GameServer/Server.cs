@@ -95,7 +95,6 @@ namespace GameServer
 		public StreamWriter Writer;
 		public Account Account;
 		public string Room;
-		public bool KeptAlive;
 
 		public void Send (SFSObject message)
 		{
@@ -421,7 +420,6 @@ namespace GameServer
 				}
 				return;
 			case "PRINTER_NEVER_EXPIRE_SESSION":
-				session.KeptAlive = true;
 				return;
 			}
 		}

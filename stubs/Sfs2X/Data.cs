@@ -13,56 +13,29 @@ namespace Sfs2X.Entities.Data
 		int GetInt (string key);
 		long GetLong (string key);
 		bool GetBool (string key);
-		float GetFloat (string key);
-		double GetDouble (string key);
 		string GetText (string key);
-		string GetUtfString (string key);
 		ISFSArray GetSFSArray (string key);
 		ISFSObject GetSFSObject (string key);
 		bool ContainsKey (string key);
-		void PutInt (string key, int value);
 		void PutLong (string key, long value);
-		void PutBool (string key, bool value);
-		void PutFloat (string key, float value);
-		void PutDouble (string key, double value);
 		void PutUtfString (string key, string value);
-		void PutText (string key, string value);
-		void PutSFSArray (string key, ISFSArray value);
-		void PutSFSObject (string key, ISFSObject value);
-		string[] GetKeys ();
-		int Size ();
 		string ToJson ();
 	}
 
 	public interface ISFSArray : IEnumerable
 	{
 		int Count { get; }
-		int Size ();
-		ISFSObject GetSFSObject (int index);
-		int GetInt (int index);
-		string GetUtfString (int index);
-		void AddSFSObject (ISFSObject value);
-		void AddInt (int value);
-		void AddUtfString (string value);
-		void AddLong (long value);
-		void AddBool (bool value);
 	}
 
 	public class SFSObject : ISFSObject
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
 
-		public static SFSObject NewInstance ()
-		{
-			return new SFSObject ();
-		}
-
 		// Numbers convert between kinds (an int read as a float is fine); a missing key throws.
 		public int GetInt (string key) { return Convert.ToInt32 (values [key], CultureInfo.InvariantCulture); }
 		public long GetLong (string key) { return Convert.ToInt64 (values [key], CultureInfo.InvariantCulture); }
 		public bool GetBool (string key) { return (bool)values [key]; }
 		public float GetFloat (string key) { return Convert.ToSingle (values [key], CultureInfo.InvariantCulture); }
-		public double GetDouble (string key) { return Convert.ToDouble (values [key], CultureInfo.InvariantCulture); }
 		// Text, arrays and objects of a missing key are null.
 		public string GetText (string key) { return Find (key) as string; }
 		public string GetUtfString (string key) { return Find (key) as string; }
@@ -78,8 +51,6 @@ namespace Sfs2X.Entities.Data
 		public void PutText (string key, string value) { values [key] = value; }
 		public void PutSFSArray (string key, ISFSArray value) { values [key] = value; }
 		public void PutSFSObject (string key, ISFSObject value) { values [key] = value; }
-		public string[] GetKeys () { return new List<string> (values.Keys).ToArray (); }
-		public int Size () { return values.Count; }
 
 		object Find (string key)
 		{
@@ -107,21 +78,8 @@ namespace Sfs2X.Entities.Data
 	{
 		readonly List<object> items = new List<object> ();
 
-		public static SFSArray NewInstance ()
-		{
-			return new SFSArray ();
-		}
-
 		public int Count { get { return items.Count; } }
-		public int Size () { return items.Count; }
-		public ISFSObject GetSFSObject (int index) { return items [index] as ISFSObject; }
-		public int GetInt (int index) { return Convert.ToInt32 (items [index], CultureInfo.InvariantCulture); }
-		public string GetUtfString (int index) { return items [index] as string; }
 		public void AddSFSObject (ISFSObject value) { items.Add (value); }
-		public void AddInt (int value) { items.Add (value); }
-		public void AddUtfString (string value) { items.Add (value); }
-		public void AddLong (long value) { items.Add (value); }
-		public void AddBool (bool value) { items.Add (value); }
 		public IEnumerator GetEnumerator () { return items.GetEnumerator (); }
 
 		internal void Add (object value) { items.Add (value); }

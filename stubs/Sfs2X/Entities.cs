@@ -16,12 +16,10 @@ namespace Sfs2X.Entities
 
 	public class Room
 	{
-		public int Id { get; private set; }
 		public string Name { get; private set; }
 
-		public Room (int id, string name)
+		public Room (string name)
 		{
-			Id = id;
 			Name = name;
 		}
 	}

@@ -31,8 +31,6 @@ namespace Sfs2X
 		volatile bool connected;
 
 		public bool IsConnected { get { return connected; } }
-		public User MySelf { get; private set; }
-		public Room LastJoinedRoom { get; private set; }
 
 		public void AddEventListener (string type, EventListenerDelegate listener)
 		{
@@ -96,7 +94,6 @@ namespace Sfs2X
 			case Wire.LOGIN:
 				User me = new User (message.GetInt ("id"), message.GetUtfString ("name"));
 				Queue (SFSEvent.LOGIN, "user", me, () => {
-					MySelf = me;
 					users [me.Id] = me;
 				});
 				break;
@@ -104,10 +101,9 @@ namespace Sfs2X
 				Queue (SFSEvent.LOGIN_ERROR, "errorMessage", message.GetUtfString ("message"), null);
 				break;
 			case Wire.JOIN:
-				Room room = new Room (message.GetInt ("id"), message.GetUtfString ("name"));
+				Room room = new Room (message.GetUtfString ("name"));
 				ISFSArray seen = message.GetSFSArray ("users");
 				Queue (SFSEvent.ROOM_JOIN, "room", room, () => {
-					LastJoinedRoom = room;
 					foreach (SFSObject u in seen) {
 						if (!users.ContainsKey (u.GetInt ("id"))) {
 							users [u.GetInt ("id")] = new User (u.GetInt ("id"), u.GetUtfString ("name"));

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -50,26 +49,10 @@ namespace UnityEngine
 
 		public override string ToString () { return name + " (" + GetType ().FullName + ")"; }
 		public static void Destroy (Object obj) { Engine.Destroy (obj); }
-		public static void DontDestroyOnLoad (Object target) { Engine.DontDestroyOnLoad (target); }
-
-		public static Object Instantiate (Object original)
-		{
-			return Engine.Instantiate (original, null, false, true);
-		}
 
 		public static T Instantiate<T> (T original) where T : Object
 		{
-			return (T)Engine.Instantiate (original, null, false, true);
-		}
-
-		public static T Instantiate<T> (T original, Transform parent) where T : Object
-		{
-			return (T)Engine.Instantiate (original, parent, false, false);
-		}
-
-		public static T Instantiate<T> (T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Engine.Instantiate (original, parent, worldPositionStays, false);
+			return (T)Engine.Instantiate (original);
 		}
 
 		public static T FindObjectOfType<T> () where T : Object
@@ -92,8 +75,6 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal SceneData sceneData;
 		internal bool pending;
-		internal int order;
-		public GameObject () : this ("New Game Object") { }
 
 		public GameObject (string name, params Type[] components)
 		{
@@ -107,7 +88,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return rect; } }
 		public GameObject gameObject { get { return this; } }
-		public Scene scene { get { return new Scene (sceneData); } }
 		public bool activeSelf { get { return activeSelfFlag; } }
 
 		public bool activeInHierarchy {
@@ -135,14 +115,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent (Type type)
-		{
-			foreach (Component c in components)
-				if (!c.destroyed && type.IsInstanceOfType (c))
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T> ()
 		{
 			List<T> list = new List<T> ();
@@ -159,8 +131,6 @@ namespace UnityEngine
 			T[] all = GetComponentsInChildren<T> (includeInactive);
 			return all.Length > 0 ? all [0] : default(T);
 		}
-
-		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T> (false); }
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive)
 		{
@@ -192,7 +162,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject go;
-		internal int order;
 		internal int fillDepth;
 		internal override bool Alive { get { return !destroyed && !ReferenceEquals (go, null); } }
 		public GameObject gameObject { get { return go; } }
@@ -213,25 +182,6 @@ namespace UnityEngine
 			return ReferenceEquals (go, null) ? default(T) : go.GetComponent<T> ();
 		}
 
-		public Component GetComponent (Type type)
-		{
-			return ReferenceEquals (go, null) ? null : go.GetComponent (type);
-		}
-
-		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
-		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T> (false); }
-
-		public T GetComponentInChildren<T> (bool includeInactive)
-		{
-			return go.GetComponentInChildren<T> (includeInactive);
-		}
-
-		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T> (false); }
-
-		public T[] GetComponentsInChildren<T> (bool includeInactive)
-		{
-			return go.GetComponentsInChildren<T> (includeInactive);
-		}
 	}
 
 	public class Behaviour : Component
@@ -259,17 +209,9 @@ namespace UnityEngine
 			return Engine.StartCoroutine (this, routine);
 		}
 
-		public void StopCoroutine (Coroutine routine) { Engine.StopCoroutines (this, c => c == routine); }
-
-		public void StopCoroutine (IEnumerator routine)
-		{
-			Engine.StopCoroutines (this, c => c.root == routine);
-		}
-
-		public void StopAllCoroutines () { Engine.StopCoroutines (this, c => true); }
+		public void StopAllCoroutines () { Engine.StopCoroutines (this); }
 		public void Invoke (string methodName, float time) { Engine.AddInvoke (this, methodName, time); }
-		public void CancelInvoke () { Engine.CancelInvoke (this, null); }
-		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
+		public void CancelInvoke () { Engine.CancelInvoke (this); }
 
 	}
 
@@ -283,15 +225,6 @@ namespace UnityEngine
 		public Transform parent {
 			get { return parentT; }
 			set { SetParent (value, true); }
-		}
-
-		public Transform root {
-			get {
-				Transform t = this;
-				while (t.parentT != null)
-					t = t.parentT;
-				return t;
-			}
 		}
 
 		public void SetParent (Transform p) { SetParent (p, true); }
@@ -336,8 +269,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		List<Transform> Siblings { get { return parentT != null ? parentT.children : null; } }
-
 		public int GetSiblingIndex ()
 		{
 			return parentT != null ? parentT.children.IndexOf (this) : (go.sceneData != null ? go.sceneData.roots.IndexOf (go) : 0);
@@ -356,7 +287,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
 		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 

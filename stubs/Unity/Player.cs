@@ -45,13 +45,6 @@ namespace UnityEngine
 		static double lastFrame = -1;
 		public static bool Running { get; private set; }
 
-		// Clears everything, the registered scene builders too.
-		public static void Reset ()
-		{
-			Stop (false);
-			Engine.builders.Clear ();
-		}
-
 		// Resets all engine state (objects, scenes, EventSystem.current, Time, input; PlayerPrefs
 		// reload from their file), loads the first scene and runs its first frame.
 		public static void Start (string firstScene)
@@ -209,8 +202,6 @@ namespace UnityEngine
 			foreach (SceneData sd in Engine.scenes.ToArray ())
 				if (sd.loaded)
 					yield return sd;
-			if (Engine.ddol != null)
-				yield return Engine.ddol;
 		}
 
 		static string PathOf (GameObject g)

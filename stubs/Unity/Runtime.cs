@@ -21,18 +21,9 @@ namespace UnityEngine
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext () { return keepWaiting; }
-		public virtual void Reset () { }
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
 		internal object wait;
 		internal int waitFrame;
@@ -49,7 +40,6 @@ namespace UnityEngine
 		internal SceneData unloadTarget;
 		public bool isDone { get { return done; } }
 		public float progress { get { return prog; } }
-		public bool allowSceneActivation { get; set; } = true;
 
 		internal void Complete ()
 		{
@@ -63,7 +53,6 @@ namespace UnityEngine
 		internal string name;
 		internal bool loaded;
 		internal readonly List<GameObject> roots = new List<GameObject> ();
-		internal int handle;
 	}
 
 	internal static class Engine
@@ -78,9 +67,8 @@ namespace UnityEngine
 		internal static List<SceneData> scenes = new List<SceneData> ();
 		internal static List<AsyncOperation> sceneOps = new List<AsyncOperation> ();
 		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> ();
-		internal static SceneData active, building, ddol;
+		internal static SceneData active, building;
 		internal static bool quitRequested;
-		static int counter, sceneHandles;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 		static readonly Assembly engineAssembly = typeof(Engine).Assembly;
 
@@ -100,7 +88,7 @@ namespace UnityEngine
 			toDestroy = new List<Object> ();
 			scenes = new List<SceneData> ();
 			sceneOps = new List<AsyncOperation> ();
-			active = building = ddol = null;
+			active = building = null;
 			quitRequested = false;
 			EventSystem.ResetStatic ();
 			Input.Press (new KeyCode[0]);
@@ -112,11 +100,10 @@ namespace UnityEngine
 
 		internal static void Register (GameObject go)
 		{
-			go.order = ++counter;
 			objects.Add (go);
 			SceneData sd = building ?? active;
 			if (sd == null) {
-				sd = new SceneData { name = "Untitled", loaded = true, handle = ++sceneHandles };
+				sd = new SceneData { name = "Untitled", loaded = true };
 				scenes.Add (sd);
 				active = sd;
 			}
@@ -128,7 +115,6 @@ namespace UnityEngine
 		internal static void Attach (GameObject go, Component c)
 		{
 			c.go = go;
-			c.order = ++counter;
 			go.components.Add (c);
 			components.Add (c);
 		}
@@ -304,7 +290,7 @@ namespace UnityEngine
 				Call (b, "OnDisable");
 			}
 			if (!b.go.activeInHierarchy && b is MonoBehaviour mb)
-				StopCoroutines (mb, c => true);
+				StopCoroutines (mb);
 		}
 
 		internal static void RefreshTree (GameObject root)
@@ -334,9 +320,6 @@ namespace UnityEngine
 					Call (b, "Update");
 			RunCoroutines ();
 			RunInvokes ();
-			foreach (Component c in snapshot)
-				if (c is Behaviour b && b.Alive && b.enabledState && b.started)
-					Call (b, "LateUpdate");
 			RunDestroys ();
 		}
 
@@ -350,7 +333,7 @@ namespace UnityEngine
 				Debug.LogError ("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, root = routine };
+			Coroutine co = new Coroutine { owner = owner };
 			co.stack.Push (routine);
 			coroutines.Add (co);
 			Step (co);
@@ -413,10 +396,10 @@ namespace UnityEngine
 			coroutines.RemoveAll (co => co.done || !co.owner.Alive);
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner, Predicate<Coroutine> which)
+		internal static void StopCoroutines (MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines)
-				if (co.owner == (object)owner && which (co))
+				if (co.owner == (object)owner)
 					co.done = true;
 		}
 
@@ -427,9 +410,9 @@ namespace UnityEngine
 			invokes.Add (new InvokeEntry { owner = owner, method = method, due = Time.time + time });
 		}
 
-		internal static void CancelInvoke (MonoBehaviour owner, string method)
+		internal static void CancelInvoke (MonoBehaviour owner)
 		{
-			invokes.RemoveAll (e => e.owner == (object)owner && (method == null || e.method == method));
+			invokes.RemoveAll (e => e.owner == (object)owner);
 		}
 
 		static void RunInvokes ()
@@ -506,25 +489,12 @@ namespace UnityEngine
 				Call (b, "OnDisable");
 			}
 			if (b is MonoBehaviour mb) {
-				StopCoroutines (mb, c => true);
-				CancelInvoke (mb, null);
+				StopCoroutines (mb);
+				CancelInvoke (mb);
 			}
 			if (b.awoken)
 				Call (b, "OnDestroy");
 			b.destroyed = true;
-		}
-
-		internal static void DontDestroyOnLoad (Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.go;
-			if (ReferenceEquals (go, null))
-				return;
-			go = go.rect.root.go;
-			if (ddol == null)
-				ddol = new SceneData { name = "DontDestroyOnLoad", loaded = true, handle = ++sceneHandles };
-			go.sceneData?.roots.Remove (go);
-			SetScene (go.rect, ddol);
-			ddol.roots.Add (go);
 		}
 
 		// Quit: OnApplicationQuit on every live behaviour, then destroy everything.
@@ -564,7 +534,7 @@ namespace UnityEngine
 				return false;
 			if (typeof(Delegate).IsAssignableFrom (f.FieldType))
 				return false;
-			return f.IsPublic || f.IsDefined (typeof(SerializeField), true);
+			return f.IsPublic;
 		}
 
 		static IEnumerable<FieldInfo> SerializedFields (Type type)
@@ -645,7 +615,7 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		internal static Object Instantiate (Object original, Transform parent, bool worldStays, bool atRoot)
+		internal static Object Instantiate (Object original)
 		{
 			if (ReferenceEquals (original, null))
 				throw new ArgumentException ("The Object you want to instantiate is null.");
@@ -662,12 +632,7 @@ namespace UnityEngine
 			foreach (var kv in new List<KeyValuePair<object, object>> (map))
 				if (kv.Key is Component sc && !(sc is Transform))
 					CopyFields (sc, (Component)kv.Value, map);
-			if (parent != null) {
-				Link (root.rect, parent);
-				if (worldStays)
-					root.rect.position = srcGo.rect.position;
-			} else if (atRoot)
-				root.rect.localPosition = srcGo.rect.position;
+			root.rect.localPosition = srcGo.rect.position;
 			if (building == null) {
 				foreach (GameObject g in made)
 					g.pending = false;
@@ -748,13 +713,13 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
-		internal static AsyncOperation QueueLoad (string name, LoadSceneMode mode, bool immediate)
+		internal static AsyncOperation QueueLoad (string name, LoadSceneMode mode)
 		{
 			if (!builders.ContainsKey (name)) {
 				Debug.LogError ("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return null;
 			}
-			AsyncOperation op = new AsyncOperation { sceneName = name, mode = mode, prog = immediate ? 0.9f : 0f };
+			AsyncOperation op = new AsyncOperation { sceneName = name, mode = mode };
 			sceneOps.Add (op);
 			return op;
 		}
@@ -784,8 +749,6 @@ namespace UnityEngine
 					op.prog = Math.Min (0.9f, op.prog + 0.3f);
 					return;
 				}
-				if (!op.allowSceneActivation)
-					return;
 				sceneOps.RemoveAt (0);
 				LoadNow (op.sceneName, op.mode);
 				op.Complete ();
@@ -812,7 +775,7 @@ namespace UnityEngine
 			if (mode == LoadSceneMode.Single)
 				foreach (SceneData old in scenes.ToArray ())
 					Unload (old);
-			SceneData sd = new SceneData { name = name, loaded = false, handle = ++sceneHandles };
+			SceneData sd = new SceneData { name = name, loaded = false };
 			scenes.Add (sd);
 			if (mode == LoadSceneMode.Single || active == null)
 				active = sd;
@@ -852,9 +815,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal readonly SceneData data;
 		internal Scene (SceneData data) { this.data = data; }
-		public string name { get { return data?.name; } }
 		public bool isLoaded { get { return data != null && data.loaded; } }
-		public bool IsValid () { return data != null; }
 
 		public GameObject[] GetRootGameObjects ()
 		{
@@ -871,7 +832,6 @@ namespace UnityEngine.SceneManagement
 	{
 		// Host side: registers the builder that creates a scene's objects (what the editor holds).
 		public static void Register (string sceneName, Action build) { Engine.builders [sceneName] = build; }
-		public static Scene GetActiveScene () { return new Scene (Engine.active); }
 
 		public static Scene GetSceneByName (string name)
 		{
@@ -883,32 +843,17 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation LoadSceneAsync (string sceneName)
 		{
-			return Engine.QueueLoad (sceneName, LoadSceneMode.Single, false);
+			return Engine.QueueLoad (sceneName, LoadSceneMode.Single);
 		}
 
 		public static AsyncOperation LoadSceneAsync (string sceneName, LoadSceneMode mode)
 		{
-			return Engine.QueueLoad (sceneName, mode, false);
-		}
-
-		public static void LoadScene (string sceneName)
-		{
-			Engine.QueueLoad (sceneName, LoadSceneMode.Single, true);
-		}
-
-		public static void LoadScene (string sceneName, LoadSceneMode mode)
-		{
-			Engine.QueueLoad (sceneName, mode, true);
+			return Engine.QueueLoad (sceneName, mode);
 		}
 
 		public static AsyncOperation UnloadSceneAsync (Scene scene)
 		{
 			return Engine.QueueUnload (scene.data);
-		}
-
-		public static AsyncOperation UnloadSceneAsync (string sceneName)
-		{
-			return Engine.QueueUnload (GetSceneByName (sceneName).data);
 		}
 	}
 }

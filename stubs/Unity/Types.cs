@@ -22,20 +22,10 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
 		public static Vector2 one { get { return new Vector2 (1, 1); } }
 		public static Vector2 Scale (Vector2 a, Vector2 b) { return new Vector2 (a.x * b.x, a.y * b.y); }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
-		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static bool operator == (Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
-		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
-		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public override bool Equals (object o) { return o is Vector2 v && v == this; }
-		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2); }
-		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -49,17 +39,9 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
-		public static bool operator == (Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
-		public override bool Equals (object o) { return o is Vector3 v && v == this; }
-		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2) ^ (z.GetHashCode () >> 2); }
-		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Color
@@ -75,55 +57,21 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color (float r, float g, float b) : this (r, g, b, 1f) { }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
-		public static Color black { get { return new Color (0, 0, 0, 1); } }
-		public static Color red { get { return new Color (1, 0, 0, 1); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
-		public static bool operator == (Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-		public static bool operator != (Color x, Color y) { return !(x == y); }
 		public static implicit operator Color (Color32 c) { return new Color (c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-
-		public static implicit operator Color32 (Color c)
-		{
-			return new Color32 (ToByte (c.r), ToByte (c.g), ToByte (c.b), ToByte (c.a));
-		}
-
-		static byte ToByte (float v) { return (byte)Math.Round (Math.Max (0f, Math.Min (1f, v)) * 255f); }
-		public override bool Equals (object o) { return o is Color c && c == this; }
-		public override int GetHashCode () { return r.GetHashCode () ^ (g.GetHashCode () << 2) ^ (b.GetHashCode () >> 2) ^ (a.GetHashCode () >> 1); }
-		public override string ToString () { return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public struct Color32
 	{
 		public byte r, g, b, a;
-
-		public Color32 (byte r, byte g, byte b, byte a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public override string ToString () { return string.Format ("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 
 	public static class Mathf
 	{
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int RoundToInt (float f) { return (int)Math.Round (f); }
-		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int i) { return Math.Abs (i); }
 
 	}
 
@@ -182,8 +130,6 @@ namespace UnityEngine
 							JsonData v = json [key];
 							if (v.IsInt)
 								data [key] = (int)v;
-							else if (v.IsDouble)
-								data [key] = (float)(double)v;
 							else if (v.IsString)
 								data [key] = (string)v;
 						}
@@ -204,8 +150,6 @@ namespace UnityEngine
 				w.WritePropertyName (kv.Key);
 				if (kv.Value is int i)
 					w.Write (i);
-				else if (kv.Value is float f)
-					w.Write ((double)f);
 				else
 					w.Write ((string)kv.Value);
 			}
@@ -233,10 +177,8 @@ namespace UnityEngine
 
 		public static bool HasKey (string key) { lock (gate) return Data.ContainsKey (key); }
 		public static int GetInt (string key, int defaultValue = 0) { return Get (key, defaultValue); }
-		public static float GetFloat (string key, float defaultValue = 0f) { return Get (key, defaultValue); }
 		public static string GetString (string key, string defaultValue = "") { return Get (key, defaultValue); }
 		public static void SetInt (string key, int value) { Set (key, value); }
-		public static void SetFloat (string key, float value) { Set (key, value); }
 		public static void SetString (string key, string value) { Set (key, value ?? ""); }
 
 		public static void DeleteKey (string key)
@@ -252,13 +194,6 @@ namespace UnityEngine
 				Data.Clear ();
 				Write ();
 			}
-		}
-
-		public static void Save ()
-		{
-			lock (gate)
-				if (Data != null)
-					Write ();
 		}
 	}
 
@@ -331,7 +266,7 @@ namespace UnityEngine
 	}
 
 	// A real HTTP GET on a background task; a refused connection leaves a non-empty error.
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds (30) };
 		volatile bool done;
@@ -361,61 +296,36 @@ namespace UnityEngine
 		public bool isDone { get { return done; } }
 		public string error { get { return done ? err : null; } }
 		public string text { get { return done && data != null ? Encoding.UTF8.GetString (data) : ""; } }
-		public override bool keepWaiting { get { return !done; } }
-		public void Dispose () { }
 	}
 
 	public class Sprite : Object { }
 
 	public class Texture2D : Object { }
 
-	public class AudioClip : Object
-	{
-		public float length { get; set; } = 1f;
-	}
+	public class AudioClip : Object { }
 
-	// Plays nothing; a clip counts as playing for its length (looping: until stopped).
+	// Plays nothing.
 	public class AudioSource : Behaviour
 	{
-		bool playing;
-		float startedAt;
 		public AudioClip clip { get; set; }
-		public bool loop { get; set; }
-		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length); } }
-
-		public void Play ()
-		{
-			playing = true;
-			startedAt = Time.time;
-		}
-
-		public void Stop () { playing = false; }
+		public void Play () { }
+		public void Stop () { }
 		public void PlayOneShot (AudioClip clip) { }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
+		public void Play () { }
 	}
 
-	// Records only the state last asked for.
 	public class Animator : Behaviour
 	{
-		public string currentState { get; private set; }
-		public void Play (string stateName) { currentState = stateName; }
-		public void CrossFade (string stateName, float transitionDuration) { currentState = stateName; }
-		public void SetTrigger (string name) { }
-		public void SetBool (string name, bool value) { }
+		public void CrossFade (string stateName, float transitionDuration) { }
 	}
 
 	public class Canvas : Behaviour { }
 
 	public class Camera : Behaviour { }
-
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Events (UnityEvent), UnityEngine.EventSystems
-// (EventSystem, event data, pointer/select handlers), UnityEngine.UI (Graphic, Text, Image,
+// (EventSystem, event data, the pointer handler), UnityEngine.UI (Graphic, Text, Image,
 // Selectable, Button, Toggle, InputField, Slider) and the global LeanTween class.
 using System;
 using System.Collections.Generic;
@@ -24,7 +24,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> calls = new List<UnityAction> ();
 		public void AddListener (UnityAction call) { calls.Add (call); }
-		public void RemoveListener (UnityAction call) { calls.Remove (call); }
 		public void RemoveAllListeners () { calls.Clear (); }
 
 		public void Invoke ()
@@ -46,8 +45,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>> ();
 		public void AddListener (UnityAction<T0> call) { calls.Add (call); }
-		public void RemoveListener (UnityAction<T0> call) { calls.Remove (call); }
-		public void RemoveAllListeners () { calls.Clear (); }
 
 		public void Invoke (T0 arg0)
 		{
@@ -73,16 +70,6 @@ namespace UnityEngine.EventSystems
 	public interface IPointerClickHandler : IEventSystemHandler
 	{
 		void OnPointerClick (PointerEventData eventData);
-	}
-
-	public interface ISelectHandler : IEventSystemHandler
-	{
-		void OnSelect (BaseEventData eventData);
-	}
-
-	public interface IDeselectHandler : IEventSystemHandler
-	{
-		void OnDeselect (BaseEventData eventData);
 	}
 
 	public class BaseEventData
@@ -122,19 +109,9 @@ namespace UnityEngine.EventSystems
 			SetSelectedGameObject (selected, new BaseEventData (this));
 		}
 
-		// Deselects the old object (an InputField being edited ends its edit) and selects the new.
 		public void SetSelectedGameObject (GameObject selected, BaseEventData pointer)
 		{
-			if (ReferenceEquals (this.selected, selected))
-				return;
-			GameObject old = this.selected;
 			this.selected = selected;
-			if (old)
-				foreach (IDeselectHandler h in old.GetComponents<IDeselectHandler> ())
-					h.OnDeselect (pointer);
-			if (selected)
-				foreach (ISelectHandler h in selected.GetComponents<ISelectHandler> ())
-					h.OnSelect (pointer);
 		}
 
 		void OnEnable ()
@@ -166,22 +143,14 @@ namespace UnityEngine.UI
 			get { return value; }
 			set { this.value = value ?? ""; }
 		}
-
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		float fill = 1f;
 		public Sprite sprite { get; set; }
-
-		public float fillAmount {
-			get { return fill; }
-			set { fill = Mathf.Clamp01 (value); }
-		}
 	}
 
-	public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
+	public class Selectable : UIBehaviour
 	{
 		bool isInteractable = true;
 
@@ -215,9 +184,6 @@ namespace UnityEngine.UI
 			if (es != null)
 				es.SetSelectedGameObject (gameObject);
 		}
-
-		public virtual void OnSelect (BaseEventData eventData) { }
-		public virtual void OnDeselect (BaseEventData eventData) { }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -267,76 +233,29 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable, IPointerClickHandler
 	{
-		[Serializable]
-		public class OnChangeEvent : UnityEvent<string>
-		{
-		}
-
-		[Serializable]
-		public class SubmitEvent : UnityEvent<string>
-		{
-		}
-
 		string value = "";
-		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent ();
-		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent ();
-		public bool isFocused { get; private set; }
 
 		public string text {
 			get { return value; }
-			set {
-				string v = value ?? "";
-				if (this.value == v)
-					return;
-				this.value = v;
-				onValueChanged.Invoke (v);
-			}
+			set { this.value = value ?? ""; }
 		}
 
-		public void ActivateInputField ()
-		{
-			if (IsActive () && IsInteractable ())
-				isFocused = true;
-		}
-
-		public void DeactivateInputField ()
-		{
-			if (!isFocused)
-				return;
-			isFocused = false;
-			onEndEdit.Invoke (value);
-		}
+		public void ActivateInputField () { }
 
 		public virtual void OnPointerClick (PointerEventData eventData)
 		{
 			Select ();
 			ActivateInputField ();
 		}
-
-		public override void OnDeselect (BaseEventData eventData) { DeactivateInputField (); }
 	}
 
 	public class Slider : Selectable
 	{
-		[Serializable]
-		public class SliderEvent : UnityEvent<float>
-		{
-		}
-
 		float current;
-		public SliderEvent onValueChanged { get; set; } = new SliderEvent ();
-		public float minValue { get; set; } = 0f;
-		public float maxValue { get; set; } = 1f;
 
 		public float value {
 			get { return current; }
-			set {
-				float v = Mathf.Clamp (value, minValue, maxValue);
-				if (v == current)
-					return;
-				current = v;
-				onValueChanged.Invoke (v);
-			}
+			set { current = Mathf.Clamp (value, 0f, 1f); }
 		}
 	}
 }
