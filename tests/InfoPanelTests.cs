@@ -19,11 +19,17 @@ public class InfoPanelTests
 	// Logs in, enters TC1 and plays one round of a ticket that must win: 1 chip on each digit.
 	static string PlayAWinningRound (App app)
 	{
-		app.WaitForOpenRound ();
-		string round = App.Text (G + "roomIdTxt");
-		app.Bet ("TC1", 1, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
-		string ticket = app.WaitForTicket ();
-		app.WaitFor (() => App.Text (G + "roomIdTxt") != round, 5, "the next round");
+		return PlayARound (app, "TC1", 1, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+	}
+
+	// Bets in an open round, waits for the ticket and the next round; returns the ticket id.
+	static string PlayARound (App app, string room, int chip, params string[] seats)
+	{
+		app.WaitForOpenRound (room);
+		string round = App.Text ("Canvas/" + room + "/roomIdTxt");
+		app.Bet (room, chip, seats);
+		string ticket = app.WaitForTicket (room);
+		app.WaitFor (() => App.Text ("Canvas/" + room + "/roomIdTxt") != round, 5, "the next round");
 		return ticket;
 	}
 
@@ -147,11 +153,7 @@ public class InfoPanelTests
 		using (App app = new App (new ServerSettings { RoundSeconds = 4 })) {
 			app.Login ();
 			app.EnterGame ("FC1");
-			app.WaitForOpenRound ("FC1");
-			string round = App.Text ("Canvas/FC1/roomIdTxt");
-			app.Bet ("FC1", 10, "07");
-			string ticket = app.WaitForTicket ("FC1");
-			app.WaitFor (() => App.Text ("Canvas/FC1/roomIdTxt") != round, 5, "the next round");
+			string ticket = PlayARound (app, "FC1", 10, "07");
 			string fc = "Canvas/FC1/InfoPanel/";
 			app.Do ("click Canvas/FC1/Info");
 			app.WaitFor (fc + "History/Tickets/Viewport/Content/" + ticket + "/TicketID [Text]", 5);
