@@ -211,6 +211,13 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(url.url);
         while (!url.isDone)
             yield return null;
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            historyPageControl.blocker.SetActive(false);
+            gameHistoryLoadingPanel.SetActive(false);
+            historyViewBtn.interactable = true;
+            yield break;
+        }
         data = jsonData(url);
         JsonData apjsonData = JsonMapper.ToObject(data);
         GameController.Instance.gameHistory.Clear();
@@ -660,8 +667,8 @@ public class InfoPanel : MonoBehaviour
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
         TimeSpan span = now - utc_0;
 
-        string time = span.TotalMilliseconds.ToString("####");
-        string time1 = span.TotalMilliseconds.ToString("####");
+        string time = gameHistory0.date;
+        string time1 = gameHistory1.date;
 
         if (increase)
         {
@@ -734,6 +741,12 @@ public class InfoPanel : MonoBehaviour
         while (!url.isDone)
             yield return null;
         Debug.Log(url.url);
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            resultLoadingPanel.SetActive(false);
+            resultViewBtn.interactable = true;
+            yield break;
+        }
         resulthistory.Clear();
         data = jsonData(url);
         JsonData apjsonData = JsonMapper.ToObject(data);
@@ -925,6 +938,9 @@ public class InfoPanel : MonoBehaviour
 					if (gameHistory.gameId == GameController.Instance.spinID) {
 						
 						long.TryParse(gameHistory.ticketId.ToString(),out ticketLong);
+						gameTime.PutLong ("ticket_id", ticketLong);
+						gameTime.PutUtfString("cmd", "delete");
+						SFSConnect.Instance.SendExtensionRequest("PRINTER_DELETE", gameTime);
 					} 
 					else 
 					{
@@ -932,9 +948,6 @@ public class InfoPanel : MonoBehaviour
 					}
 				}
 			}
-			gameTime.PutLong ("ticket_id", ticketLong);
-			gameTime.PutUtfString("cmd", "delete");
-			SFSConnect.Instance.SendExtensionRequest("PRINTER_DELETE", gameTime);
 		}
 	}
 
@@ -1133,11 +1146,13 @@ public class InfoPanel : MonoBehaviour
         GameHistory detailsContent = null;
         foreach (var gameHistory in GameController.Instance.gameHistory)
         {
-            if (gameHistory.ticketId == int.Parse(selectedTicket))
+            if (gameHistory.ticketId.ToString() == selectedTicket)
             {
                 detailsContent = gameHistory;
             }
         }
+        if (detailsContent == null)
+            return;
         int rowItirator = 0;
         Vector2 gameHistItemSize = betDetailsConstant.transform.GetComponent<RectTransform>().sizeDelta;
         List<GameObject> betDetailsList = new List<GameObject>();
@@ -1574,10 +1589,10 @@ public class InfoPanel : MonoBehaviour
                             {
                                 wonTotal += gameHistory.winChips;
                             }
-                            int amount = gameHistory.playedChips - gameHistory.winChips;
-                            endPTotal += amount;
                             if (!gameHistory.cancelled)
                             {
+                                int amount = gameHistory.playedChips - gameHistory.winChips;
+                                endPTotal += amount;
                                 droppedJar.transform.Find("EndPTxt").GetComponent<Text>().text = amount.ToString();
                                 if (gameHistory.winChips == 0)
                                 {
@@ -1893,17 +1908,17 @@ public class InfoPanel : MonoBehaviour
                             }
                             if (gameHistory.bonusSpinVal == 1)
                             {
-                                droppedJar.transform.Find("ResultTxt").GetComponent<Text>().text = gameHistory.luckyNo == "37" ? "00" : gameHistory.luckyNo + " -N";
+                                droppedJar.transform.Find("ResultTxt").GetComponent<Text>().text = (gameHistory.luckyNo == "37" ? "00" : gameHistory.luckyNo) + " -N";
                             }
                             else
                             {
                                 if (gameHistory.hasBonus)
                                 {
-                                    droppedJar.transform.Find("ResultTxt").GetComponent<Text>().text = gameHistory.luckyNo == "37" ? "00" : gameHistory.luckyNo + " -" + gameHistory.bonusSpinVal + "X";
+                                    droppedJar.transform.Find("ResultTxt").GetComponent<Text>().text = (gameHistory.luckyNo == "37" ? "00" : gameHistory.luckyNo) + " -" + gameHistory.bonusSpinVal + "X";
                                 }
                                 else
                                 {
-                                    droppedJar.transform.Find("ResultTxt").GetComponent<Text>().text = gameHistory.luckyNo == "37" ? "00" : gameHistory.luckyNo + " -N";
+                                    droppedJar.transform.Find("ResultTxt").GetComponent<Text>().text = (gameHistory.luckyNo == "37" ? "00" : gameHistory.luckyNo) + " -N";
                                 }
                             }
                             droppedJar.transform.Find("DrawTimeTxt").GetComponent<Text>().text = gameHistory.DrawTime;

@@ -12,12 +12,12 @@ public class LastGameHistory : MonoBehaviour
 
 	public void SetData(string time, int betAmt, int winAmt, string spin)
 	{
-		// The pattern must match the incoming text exactly, literal "CEST" included; any other
-		// zone text makes ParseExact throw.
-		string format = "ddd MMM dd HH:mm:ss CEST yyyy";
+		// The server's time, in summer ("CEST") or winter ("CET"); any other zone text makes
+		// ParseExact throw.
+		string[] format = { "ddd MMM dd HH:mm:ss CEST yyyy", "ddd MMM dd HH:mm:ss CET yyyy" };
 
 		// Convert to DateTime Object
-		timeTxt.text = DateTime.ParseExact(time, format, CultureInfo.InvariantCulture).ToString("MM/dd/yyyy HH:mm:ss");
+		timeTxt.text = DateTime.ParseExact(time, format, CultureInfo.InvariantCulture, DateTimeStyles.None).ToString("MM/dd/yyyy HH:mm:ss");
 		betAmtTxt.text = betAmt.ToString();
 		winAmtTxt.text = winAmt.ToString();
 		spinTxt.text = spin;

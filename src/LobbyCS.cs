@@ -70,7 +70,7 @@ public class LobbyCS : MonoBehaviour
 
 	void OnExtensionResponse (string cmd, ISFSObject dt)
 	{
-		// Any exception, including a missing error_code on join_room, is swallowed silently.
+		// Any exception, including a missing error_code on join_room, is logged.
 		try {
 			switch (cmd) {
 			case "password_change_invalid":
@@ -90,7 +90,8 @@ public class LobbyCS : MonoBehaviour
 				break;
 			}
 
-		} catch (System.Exception) {
+		} catch (System.Exception e) {
+			Debug.LogError (e);
 		}
 	}
 }

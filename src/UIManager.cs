@@ -454,10 +454,11 @@ public class UIManager : MonoBehaviour {
     }
 
     public void ClaimTicket(string data) {
-        if (data != string.Empty) {
+        long ticketId;
+        if (long.TryParse(data, out ticketId)) {
             Sfs2X.Entities.Data.SFSObject sfsObject = new Sfs2X.Entities.Data.SFSObject();
             sfsObject.PutLong("game_id", long.Parse(GameController.Instance.spinID));
-            sfsObject.PutLong("ticket_id", Convert.ToInt64(data));
+            sfsObject.PutLong("ticket_id", ticketId);
             sfsObject.PutUtfString("cmd", "claim_ticket");
             SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TICKET", sfsObject);
         } else {
@@ -661,7 +662,7 @@ public class UIManager : MonoBehaviour {
 
         LoginController loginController = GameObject.Find("Main Camera").GetComponent<LoginController>();
 
-        string data = loginController.nameInput.text + "," + loginController.passInput.text + "," + (rememberMe ? "1" : "0");
+        string data = loginController.nameInput.text + "," + (rememberMe ? loginController.passInput.text : string.Empty) + "," + (rememberMe ? "1" : "0");
         Debug.Log("Saving Data : " + loginController.nameInput.text);
 
         PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, data);
@@ -673,10 +674,10 @@ public class UIManager : MonoBehaviour {
             LoginController loginController = GameObject.Find("Main Camera").GetComponent<LoginController>();
             string data = PlayerPrefs.GetString(Application.identifier + string.Empty + Application.version);
             string[] result = data.Split(',');
-            bool b = result[2] == "1";
+            bool b = result[result.Length - 1] == "1";
             if (b == true) {
                 loginController.nameInput.text = result[0];
-                loginController.passInput.text = result[1];
+                loginController.passInput.text = string.Join(",", result, 1, result.Length - 2);
                 rememberMeT.isOn = true;
             } else {
                 loginController.nameInput.text = String.Empty;
@@ -995,13 +996,13 @@ public class UIManager : MonoBehaviour {
                     header.ToggleLoobyFontOpacity(false);
                     header.logo.SetActive(false);
                     EnableWinLabel(false);
-                    lobbyText.color = new Color(73, 29, 1, 255);
+                    lobbyText.color = new Color(73 / 255f, 29 / 255f, 1 / 255f, 1);
                     
                     EnablePasswordButton(true);
                 } else {
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
                     lobbyTab.GetComponent<Button>().interactable = false;
-                    lobbyText.color = new Color(68, 48, 11, 255);
+                    lobbyText.color = new Color(68 / 255f, 48 / 255f, 11 / 255f, 1);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);
@@ -1370,8 +1371,8 @@ public class UIManager : MonoBehaviour {
             foreach (GameObject obj in rootObjects) {
                 Canvas c = obj.GetComponent<Canvas>();
                 if (c != null) {
-                    Debug.Log("obj: " + obj.transform.GetChild(0).gameObject.name);
                     if (obj.transform.childCount > 0) {
+                        Debug.Log("obj: " + obj.transform.GetChild(0).gameObject.name);
                         game = obj.transform.GetChild(0).gameObject;
                     }
                 }
@@ -1793,7 +1794,9 @@ public class UIManager : MonoBehaviour {
         alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
         alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
         alertDialog.SetActive(true);
-        gc.UpdateStopResponse();
+        if (gc != null) {
+            gc.UpdateStopResponse();
+        }
     }
 
     public void UpdateBonusResponse(bool powerMode, int powerValue) {

@@ -1,7 +1,9 @@
 // The info panel: history (totals, a row's buttons, details, claim, claim all, pages), results,
 // report, pay check and the print toggles (InfoPanel, Report, PageControl on the server's HTTP).
 using System;
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using GameServer;
@@ -196,15 +198,27 @@ public class InfoPanelTests
 		}
 	}
 
-	// More than 200 tickets from a raw client, one per round; the history pages through them.
+	// More than 200 tickets from a raw client, one per round, moved to yesterday; the history
+	// pages through the calendars' day.
 	[Fact]
 	public void HistoryPagesForwardAndBackThroughHundreds ()
 	{
 		using (App app = new App (new ServerSettings { RoundSeconds = 0.1 })) {
 			MakeTickets (205);
+			foreach (object t in (IEnumerable)typeof (Server).GetField ("tickets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (app.Server)) {
+				FieldInfo time = t.GetType ().GetField ("Time");
+				time.SetValue (t, ((DateTime)time.GetValue (t)).AddDays (-1));
+			}
 			app.Login ();
 			app.EnterGame ("TC1");
 			OpenHistory (app);
+			Assert.Empty (TicketRows ());
+			foreach (string day in new[] { "From", "To" }) {
+				app.Do ("click " + H + day + "/Open");
+				app.Do ("click " + H + day + "/Popup/PreviousDay");
+			}
+			app.Do ("click " + H + "View");
+			app.WaitFor (() => TicketRows ().Length == 100 && App.State (H + "View") == "interactable", 5, "yesterday's first page");
 			string[] page1 = TicketRows ();
 			Assert.Equal (100, page1.Length);
 			Assert.Equal ("not interactable", App.State (H + "Pages/Previous"));

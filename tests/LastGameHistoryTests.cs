@@ -19,6 +19,8 @@ public class LastGameHistoryTests
 			Assert.Equal ("50", last.betAmtTxt.text);
 			Assert.Equal ("450", last.winAmtTxt.text);
 			Assert.Equal ("7", last.spinTxt.text);
+			last.SetData ("Sun Dec 13 10:36:17 CET 2026", 50, 450, "7");
+			Assert.Equal ("12/13/2026 10:36:17", last.timeTxt.text);
 			Assert.Throws<FormatException> (() => last.SetData ("Sun Dec 13 10:36:17 IST 2026", 1, 2, "3"));
 		} finally {
 			Player.Quit ();

@@ -1,11 +1,13 @@
 // The rules the jobs rest on, run on the live objects of one TC1 game: GameController's answers
 // ("bet_saved", "claim_ticket"), InfoPanel's history rules and its private text helpers.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Aptitude;
 using GameUtil;
 using Sfs2X.Entities.Data;
+using UnityEngine;
 using Xunit;
 
 public sealed class InGame : IDisposable
@@ -137,6 +139,47 @@ public class RuleTests : IClassFixture<InGame>
 		}
 	}
 
+	// Details of no ticket or of one not listed show nothing; an earlier round's ticket is not sent to be cancelled.
+	[Fact]
+	public void DetailsAndCancelTakeOnlyAListedTicketOfThisRound ()
+	{
+		GameController.Instance.gameHistory = new List<GameHistory> { Ticket (1, 10, 0, "") };
+		InfoPanel info = InfoPanel.instance;
+		foreach (string none in new[] { "", "2" }) {
+			info.GHClicked (none);
+			info.DetailsPressed ();
+		}
+
+		string answers = "";
+		SFSConnect.ExtensionResponse seen = (cmd, dt) => answers += cmd + " ";
+		SFSConnect.Instance.onExtensionResponse += seen;
+		try {
+			info.GHClicked ("1");
+			info.DeleteTicket ();
+			app.Do ("wait 1");
+		} finally {
+			SFSConnect.Instance.onExtensionResponse -= seen;
+		}
+		Assert.Equal (Constants.TICKET_CANCEL_FAILED, UIManager.Instance.game.GetComponent<TC1.Game> ().statusTxt.text);
+		Assert.DoesNotContain ("delete", answers);
+	}
+
+	[Fact]
+	public void AFailedHistoryOrResultsRequestEndsItsLoading ()
+	{
+		InfoPanel info = InfoPanel.instance;
+		app.Do ("click Canvas/TC1/Info");
+		app.WaitFor (() => !info.gameHistoryLoadingPanel.activeSelf, 5, "the history");
+		info.gameHistoryLoadingPanel.SetActive (true);
+		info.resultLoadingPanel.SetActive (true);
+		info.historyViewBtn.interactable = info.resultViewBtn.interactable = false;
+		info.StartCoroutine ((IEnumerator)App.Call (info, "loadData", new WWW ("http://127.0.0.1:8045/none")));
+		info.StartCoroutine ((IEnumerator)App.Call (info, "loadResult", new WWW ("http://127.0.0.1:8045/none")));
+		app.WaitFor (() => !info.gameHistoryLoadingPanel.activeSelf && !info.resultLoadingPanel.activeSelf, 5, "the loadings' end");
+		Assert.True (info.historyViewBtn.interactable && info.resultViewBtn.interactable);
+		app.Do ("click Canvas/TC1/InfoPanel/Close");
+	}
+
 	[Fact]
 	public void HistoryTotalsLeaveOutCancelledAndCurrentTickets ()
 	{
@@ -152,6 +195,10 @@ public class RuleTests : IClassFixture<InGame>
 		Assert.Equal ("60", info.endPTotalT.text);
 		Assert.Equal ("75", info.commTotalTxt.text);
 		Assert.Equal ("0", info.gameHistoryCont.transform.GetChild (0).GetChild (0).Find ("3").Find ("EndPTxt").GetComponent<UnityEngine.UI.Text> ().text);
+		UIManager.Instance.gameType = GameType.GameS2W1;
+		App.Call (info, "PrepareGameHistory");
+		Assert.Equal ("60", info.endPTotalT.text);
+		UIManager.Instance.gameType = GameType.TC1;
 
 		Report report = info.reportTab.GetComponent<Report> ();
 		report.OnReportPressed ();

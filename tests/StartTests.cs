@@ -99,6 +99,7 @@ public class StartTests
 			app.WaitFor ("Canvas/Front/Login/Username [InputField]");
 			Assert.Equal ("", App.Text ("Canvas/Front/Login/Username"));
 			Assert.Equal ("off", App.State ("Canvas/Front/Login/RememberMe"));
+			Assert.DoesNotContain ("alice1", File.ReadAllText (app.Prefs));
 		}
 	}
 
