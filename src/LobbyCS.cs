@@ -18,7 +18,7 @@ public class LobbyCS : MonoBehaviour
 
 	void Start ()
 	{
-		Transform t = transform.GetChild (0).GetChild (1).transform;
+		Transform t = transform.GetChild (0).GetChild (1);
 		t.position = new Vector3 (1, 1, 1);
 	}
 

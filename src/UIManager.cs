@@ -437,16 +437,13 @@ public class UIManager : MonoBehaviour {
 
     public GameObject betChipPrefab {
         get {
-            GameObject obj = game.GetComponent<GameR>().betChipPrefab;
-            return obj;
+            return game.GetComponent<GameR>().betChipPrefab;
         }
     }
 
     public bool startG {
         get {
-            bool obj = false;
-            obj = game.GetComponent<GameR>().startG;
-            return obj;
+            return game.GetComponent<GameR>().startG;
         }
         set {
             game.GetComponent<GameR>().startG = value;
@@ -468,33 +465,25 @@ public class UIManager : MonoBehaviour {
 
     public Transform buttonContainer {
         get {
-            Transform obj = null;
-            obj = game.GetComponent<GameR>().buttonContainer;
-            return obj;
+            return game.GetComponent<GameR>().buttonContainer;
         }
     }
 
     public Transform leftButtonContainer {
         get {
-            Transform obj = null;
-            obj = game.GetComponent<GameR>().leftButtonContainer;
-            return obj;
+            return game.GetComponent<GameR>().leftButtonContainer;
         }
     }
 
     public Transform midButtonContainer {
         get {
-            Transform obj = null;
-            obj = game.GetComponent<GameR>().midButtonContainer;
-            return obj;
+            return game.GetComponent<GameR>().midButtonContainer;
         }
     }
 
     public Transform rightButtonContainer {
         get {
-            Transform obj = null;
-            obj = game.GetComponent<GameR>().rightButtonContainer;
-            return obj;
+            return game.GetComponent<GameR>().rightButtonContainer;
         }
     }
 
@@ -515,9 +504,7 @@ public class UIManager : MonoBehaviour {
 
     public GameObject winMarker {
         get {
-            GameObject obj = null;
-            obj = game.GetComponent<GameR>().winMarker;
-            return obj;
+            return game.GetComponent<GameR>().winMarker;
         }
     }
 
@@ -598,9 +585,9 @@ public class UIManager : MonoBehaviour {
 
         LoadUser();
 
-        section1WinPS = Instantiate(winParticlePrefab) as GameObject;
-        section2WinPS = Instantiate(winParticlePrefab) as GameObject;
-        section3WinPS = Instantiate(winParticlePrefab) as GameObject;
+        section1WinPS = Instantiate(winParticlePrefab);
+        section2WinPS = Instantiate(winParticlePrefab);
+        section3WinPS = Instantiate(winParticlePrefab);
 
         section1WinPS.SetActive(false);
         section2WinPS.SetActive(false);
@@ -665,17 +652,17 @@ public class UIManager : MonoBehaviour {
         string data = loginController.nameInput.text + "," + (rememberMe ? loginController.passInput.text : string.Empty) + "," + (rememberMe ? "1" : "0");
         Debug.Log("Saving Data : " + loginController.nameInput.text);
 
-        PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, data);
+        PlayerPrefs.SetString(Application.identifier + Application.version, data);
     }
 
     public void LoadUser() {
-        Debug.Log(Application.identifier + string.Empty + Application.version);
-        if (PlayerPrefs.HasKey(Application.identifier + string.Empty + Application.version)) {
+        Debug.Log(Application.identifier + Application.version);
+        if (PlayerPrefs.HasKey(Application.identifier + Application.version)) {
             LoginController loginController = GameObject.Find("Main Camera").GetComponent<LoginController>();
-            string data = PlayerPrefs.GetString(Application.identifier + string.Empty + Application.version);
+            string data = PlayerPrefs.GetString(Application.identifier + Application.version);
             string[] result = data.Split(',');
-            bool b = result[result.Length - 1] == "1";
-            if (b == true) {
+            bool remembered = result[result.Length - 1] == "1";
+            if (remembered) {
                 loginController.nameInput.text = result[0];
                 loginController.passInput.text = string.Join(",", result, 1, result.Length - 2);
                 rememberMeT.isOn = true;
@@ -787,8 +774,7 @@ public class UIManager : MonoBehaviour {
         autoClaimCheckBox.interactable = false;
         Debug.Log("SendAutoClaimRequest: ");
         Sfs2X.Entities.Data.SFSObject obj = new Sfs2X.Entities.Data.SFSObject();
-        bool tt = !autoClaim;
-        obj.PutBool("auto_claim", tt);
+        obj.PutBool("auto_claim", !autoClaim);
         obj.PutUtfString("cmd","auto_claim");
         SFSConnect.Instance.SendExtensionRequest("PRINTER_AUTO_CLAIM", obj);
         Debug.Log("end: ");
@@ -1203,7 +1189,7 @@ public class UIManager : MonoBehaviour {
 
     public void OnInfoPressed() {
         if (game != null) {
-            infoPanel.GetComponent<InfoPanel>().OnInfoPressed(); ;
+            infoPanel.GetComponent<InfoPanel>().OnInfoPressed();
         }
     }
 
@@ -1403,51 +1389,39 @@ public class UIManager : MonoBehaviour {
     void AssignInterface() {
         switch (gameType) {
             case GameUtil.GameType.TC1:
-                gc = new TC1.Game();
                 gc = this.game.GetComponent<TC1.Game>();
                 break;
             case GameUtil.GameType.GameS2W1:
-                gc = new STW1.GameSpin();
                 gc = this.game.GetComponent<STW1.GameSpin>();
                 break;
             case GameUtil.GameType.GameS2W2:
-                gc = new STW2.GameSpin();
                 gc = this.game.GetComponent<STW2.GameSpin>();
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
-                gc = new GameDC();
                 gc = this.game.GetComponent<GameDC>();
                 break;
             case GameUtil.GameType.DCI1:
-                gc = new DCI1.GameDCI();
                 gc = this.game.GetComponent<DCI1.GameDCI>();
                 break;
             case GameUtil.GameType.AB1:
-                gc = new AB1.GameDC_AB();
                 gc = this.game.GetComponent<AB1.GameDC_AB>();
                 break;
             case GameUtil.GameType.GameJJ1:
-                gc = new GameJoker();
                 gc = this.game.GetComponent<GameJoker>();
                 break;
             case GameUtil.GameType.Game16C:
-                gc = new GameJoker16C();
                 gc = this.game.GetComponent<GameJoker16C>();
                 break;
             case GameUtil.GameType.Game52C:
-                gc = new Game52C();
                 gc = this.game.GetComponent<Game52C>();
                 break;
             case GameUtil.GameType.RT1:
-                gc = new GameR();
                 gc = this.game.GetComponent<GameR>();
                 break;
             case GameUtil.GameType.ABC1:
-                gc = new ABC1.GameAB();
                 gc = this.game.GetComponent<ABC1.GameAB>();
                 break;
             case GameUtil.GameType.TFC1:
-                gc = new TFC1.GameTFC();
                 gc = this.game.GetComponent<TFC1.GameTFC>();
                 break;
         }
@@ -1914,7 +1888,6 @@ public class UIManager : MonoBehaviour {
     public void DeleteTicket(string selectedTicket) {
         if (selectedTicket != string.Empty && selectedTicket != null) {
             Sfs2X.Entities.Data.SFSObject sfsObject = new Sfs2X.Entities.Data.SFSObject();
-            GameController gameController = GameController.Instance;
             long.TryParse(selectedTicket, out ticketLong);
             Debug.Log(selectedTicket);
             sfsObject.PutLong("ticket_id", ticketLong);

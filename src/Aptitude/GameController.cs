@@ -147,7 +147,7 @@ namespace Aptitude
 			if (UIManager.Instance.gameTime > 0 && !lagProcessed)
 			{
 				// Lag arrives in milliseconds; 5200 ms becomes 5.2 s and triggers a session reset.
-				float lagSec = ((float) (lagValue)) / 1000;
+				float lagSec = lagValue / 1000f;
 				if (lagSec > 5.0f)
 				{
 					Debug.Log ("Lag greater than 5 secs");
@@ -202,8 +202,7 @@ namespace Aptitude
 					sec = dt.GetInt ("sec");
 					responceTime = DateTime.Now;
 					string spinNO = (dt.GetInt ("spin_no")).ToString ();
-					ISFSArray lucky_array = new SFSArray ();
-					lucky_array = dt.GetSFSArray ("result");
+					ISFSArray lucky_array = dt.GetSFSArray ("result");
 					List<GameUtil.SpinHistory> spinHistoryList = new List<GameUtil.SpinHistory> ();
 					// Each record supplies lucky_no, bonus and time; the same parsing is repeated
 					// in the lucky case.
@@ -220,7 +219,7 @@ namespace Aptitude
 					bool powerSpinMode = dt.GetBool ("power_spin_mode");
 					int powerSpinValue = 1;
 					// Without power spin the multiplier stays 1 and power_spin_value is not read.
-					if (powerSpinMode == true) {
+					if (powerSpinMode) {
 						powerSpinValue = dt.GetInt ("power_spin_value");
 					}
 					Debug.Log ("powerSpinMode: " + powerSpinMode);
@@ -378,7 +377,7 @@ namespace Aptitude
 
 				case "bet_saved":
 					
-					ISFSObject betInfo = (SFSObject)dt.GetSFSObject ("bet_data");
+					ISFSObject betInfo = dt.GetSFSObject ("bet_data");
 					string gamesID = betInfo.GetInt ("game_id").ToString ();
 					// The game id is split in half around a type tag; 123456 with TC1 becomes
 					// 123TC456, and 12345 becomes 12TC345.
@@ -417,7 +416,7 @@ namespace Aptitude
 					Debug.Log (ticketTime+"  ticket time");
 					int total_bet_amount = 0;
 
-					ISFSArray dataArray = (SFSArray)betInfo.GetSFSArray ("seats");
+					ISFSArray dataArray = betInfo.GetSFSArray ("seats");
 
 					List<Bets> numList = new List<Bets> ();
 					List<Bets> wNumList = new List<Bets> ();
