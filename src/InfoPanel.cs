@@ -219,11 +219,11 @@ public class InfoPanel : MonoBehaviour
             yield break;
         }
         data = jsonData(url);
-        JsonData apjsonData = JsonMapper.ToObject(data);
+        JsonData json = JsonMapper.ToObject(data);
         GameController.Instance.gameHistory.Clear();
         totalCurrentEntry = 0;
-        JsonData jsData = apjsonData["data"];
-        var totalEntrys = (int)apjsonData["totalCount"];
+        JsonData jsData = json["data"];
+        var totalEntrys = (int)json["totalCount"];
         totalPages = 0;
         while (totalEntrys > 100)
         {
@@ -239,8 +239,8 @@ public class InfoPanel : MonoBehaviour
             int tId = (int)jsData[i]["ticketId"];
             int pCs = (int)jsData[i]["playedChips"];
             int wCs = (int)jsData[i]["winChips"];
-            bool claimedd = (bool)jsData[i]["claimed"];
-            int gameIdd = (int)jsData[i]["gameId"];
+            bool claimed = (bool)jsData[i]["claimed"];
+            int gameId = (int)jsData[i]["gameId"];
             double comm = (double)jsData[i]["stokezPoints"];
             string LN = (string)jsData[i]["luckyNo"];
             int PSV = (int)jsData[i]["bonusSpinVal"];
@@ -254,7 +254,7 @@ public class InfoPanel : MonoBehaviour
             List<GroupBets> groupB = new List<GroupBets>();
             string gID;
 
-            gID = gameIdd.ToString();
+            gID = gameId.ToString();
             string seatNo;
             int chip;
             double prize;
@@ -320,7 +320,7 @@ public class InfoPanel : MonoBehaviour
                 GroupBets bet0 = new GroupBets(seatGroup0, seatNo0, chip0, prize0);
                 groupB.Add(bet0);
             }
-            GameHistory gameHist = new GameHistory(gID, pCs, wCs, claimedd, tId, betS, betD, betT, LN, PSV, drawTime, ticketTime, canceled, comm, groupB,hasBonus);
+            GameHistory gameHist = new GameHistory(gID, pCs, wCs, claimed, tId, betS, betD, betT, LN, PSV, drawTime, ticketTime, canceled, comm, groupB,hasBonus);
             GameController.Instance.gameHistory.Add(gameHist);
         }
         if (GameController.Instance.gameHistory.Count > 1)
@@ -667,8 +667,8 @@ public class InfoPanel : MonoBehaviour
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
         TimeSpan span = now - utc_0;
 
-        string time = gameHistory0.date;
-        string time1 = gameHistory1.date;
+        string fDate = gameHistory0.date;
+        string tDate = gameHistory1.date;
 
         if (increase)
         {
@@ -689,45 +689,45 @@ public class InfoPanel : MonoBehaviour
             }
         }
         string turl = string.Empty;
-        string time2 = span.TotalMilliseconds.ToString("####");
+        string time = span.TotalMilliseconds.ToString("####");
         switch (UIManager.Instance.gameType)
         {
             case GameUtil.GameType.TC1:
             default:
                 turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username="
-                        + GameController.Instance.userName + "&game=TC1&fromDate=" + time + "&toDate=" + time1 +
-                        "&time=" + time2 + "&offset=" + currentOffset;
+                        + GameController.Instance.userName + "&game=TC1&fromDate=" + fDate + "&toDate=" + tDate +
+                        "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameS2W1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameS2W2:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
             case GameUtil.GameType.DCI1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.AB1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.GameJJ1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.Game16C:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.Game52C:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.RT1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.ABC1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameUtil.GameType.TFC1:
-                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + time + "&toDate=" + time1 + "&time=" + time2 + "&offset=" + currentOffset;
+                turl = "http://" + Constants.SERVER_IP + ":8045/gameserver/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1&fromDate=" + fDate + "&toDate=" + tDate + "&time=" + time + "&offset=" + currentOffset;
                 break;
         }
         Debug.Log(turl);
@@ -749,12 +749,12 @@ public class InfoPanel : MonoBehaviour
         }
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData apjsonData = JsonMapper.ToObject(data);
-        for (int i = 0; i < apjsonData.Count; i++)
+        JsonData json = JsonMapper.ToObject(data);
+        for (int i = 0; i < json.Count; i++)
         {
-            string drawTime = (string)apjsonData[i]["spinTime"];
-            string LN = (string)apjsonData[i]["luckyNo"];
-            int PSV = (int)apjsonData[i]["bonusSpinVal"];
+            string drawTime = (string)json[i]["spinTime"];
+            string LN = (string)json[i]["luckyNo"];
+            int PSV = (int)json[i]["bonusSpinVal"];
             string psvstring;
             if (PSV == 1)
             {
@@ -931,16 +931,16 @@ public class InfoPanel : MonoBehaviour
 	{
 		if (!string.IsNullOrEmpty(selectedTicket)) 
 		{
-			SFSObject gameTime = new SFSObject ();
+			SFSObject sfsObject = new SFSObject ();
 			GameController gameController = GameController.Instance;
 			foreach (var gameHistory in gameController.gameHistory) {
 				if (gameHistory.ticketId == int.Parse (selectedTicket)) {
 					if (gameHistory.gameId == GameController.Instance.spinID) {
 						
 						long.TryParse(gameHistory.ticketId.ToString(),out ticketLong);
-						gameTime.PutLong ("ticket_id", ticketLong);
-						gameTime.PutUtfString("cmd", "delete");
-						SFSConnect.Instance.SendExtensionRequest("PRINTER_DELETE", gameTime);
+						sfsObject.PutLong ("ticket_id", ticketLong);
+						sfsObject.PutUtfString("cmd", "delete");
+						SFSConnect.Instance.SendExtensionRequest("PRINTER_DELETE", sfsObject);
 					} 
 					else 
 					{
@@ -1272,44 +1272,44 @@ public class InfoPanel : MonoBehaviour
     }
     string RouletteGroupsName(string groupID, string seatNo)
     {
-        string temp = seatNo;
+        string name = seatNo;
         switch (groupID)
         {
             default:
-                string[] temp1 = seatNo.Split(',');
-                for (int i=0;i<temp1.Length;i++)
+                string[] numbers = seatNo.Split(',');
+                for (int i=0;i<numbers.Length;i++)
                 {
-                    if (temp1[i] == "37") temp1[i] = "00";
+                    if (numbers[i] == "37") numbers[i] = "00";
                 }
-                temp = string.Join(",", temp1);
+                name = string.Join(",", numbers);
                 break;
             case "R_GRP1":
-                if (seatNo == "37") temp = "00";
+                if (seatNo == "37") name = "00";
                 break;
             case "R_GRPC12":
                 break;
             case "R_GRPR12":
                 break;
             case "R_GRP1-18":
-                temp = "1 - 18";
+                name = "1 - 18";
                 break;
             case "R_GRP19-36":
-                temp = "19 - 36";
+                name = "19 - 36";
                 break;
             case "R_GRPR":
-                temp = "RED";
+                name = "RED";
                 break;
             case "R_GRPB":
-                temp = "BLACK";
+                name = "BLACK";
                 break;
             case "R_GRPO":
-                temp = "ODD";
+                name = "ODD";
                 break;
             case "R_GRPE":
-                temp = "EVEN";
+                name = "EVEN";
                 break;
         }
-        return temp;
+        return name;
     }
 
     public void PopulatePaySlip(List<TC1.PayslipSlot> payslipSlots, int section)
@@ -1335,15 +1335,15 @@ public class InfoPanel : MonoBehaviour
             switch (section)
             {
                 case 1:
-                    slot = Instantiate(paySlipSlotPrefab) as GameObject;
+                    slot = Instantiate(paySlipSlotPrefab);
                     slot.transform.SetParent(singlePaySlipCont.transform.GetChild(0).GetChild(0), false);
                     break;
                 case 2:
-                    slot = Instantiate(paySlipSlotPrefab) as GameObject;
+                    slot = Instantiate(paySlipSlotPrefab);
                     slot.transform.SetParent(doublePaySlipCont.transform.GetChild(0).GetChild(0), false);
                     break;
                 case 3:
-                    slot = Instantiate(paySlipSlotPrefab) as GameObject;
+                    slot = Instantiate(paySlipSlotPrefab);
                     slot.transform.SetParent(triplePaySlipCont.transform.GetChild(0).GetChild(0), false);
                     break;
             }
@@ -1941,12 +1941,12 @@ public class InfoPanel : MonoBehaviour
     }
     string ABCResultProcessTxt(string data)
     {
-        string jokerResVal = string.Empty;
-        string ncSelect = string.Empty;
+        string rank = string.Empty;
+        string suit = string.Empty;
         string resultVal = string.Empty;
         int sideSelect = int.Parse(data.Substring(0, 1));
-        string cardVal = data.Substring(1, 1);
-        string cardValue = data.Substring(2, 1);
+        string suitDigit = data.Substring(1, 1);
+        string rankDigit = data.Substring(2, 1);
         switch (sideSelect)
         {
             case 0:
@@ -1957,59 +1957,59 @@ public class InfoPanel : MonoBehaviour
                 break;
         }
         if (data.Length == 4)
-            cardValue = data.Substring(2, 2);
-        switch (cardVal)
+            rankDigit = data.Substring(2, 2);
+        switch (suitDigit)
         {
             case "0":
-                ncSelect = "H";
+                suit = "H";
                 break;
             case "1":
-                ncSelect = "S";
+                suit = "S";
                 break;
             case "2":
-                ncSelect = "D";
+                suit = "D";
                 break;
             case "3":
-                ncSelect = "C";
+                suit = "C";
                 break;
         }
-        switch (cardValue)
+        switch (rankDigit)
         {
             case "0":
-                jokerResVal = "A";
+                rank = "A";
                 break;
             case "10":
-                jokerResVal = "J";
+                rank = "J";
                 break;
             case "11":
-                jokerResVal = "Q";
+                rank = "Q";
                 break;
             case "12":
-                jokerResVal = "K";
+                rank = "K";
                 break;
             default:
-                jokerResVal = cardValue.ToString();
+                rank = rankDigit;
                 break;
         }
-        return resultVal + " " + ncSelect + jokerResVal;
+        return resultVal + " " + suit + rank;
     }
     string JJResultProcessTxt(string data)
     {
-        string jokerResVal = string.Empty;
-        string ncSelect = string.Empty;
+        string rank = string.Empty;
+        string suit = string.Empty;
         switch(UIManager.Instance.gameType)
         {
             case GameUtil.GameType.GameJJ1:
                 switch (data.Substring(0, 1))
                 {
                     case "0":
-                        jokerResVal = "J";
+                        rank = "J";
                         break;
                     case "1":
-                        jokerResVal = "Q";
+                        rank = "Q";
                         break;
                     case "2":
-                        jokerResVal = "K";
+                        rank = "K";
                         break;
                 }
                 break;
@@ -2017,16 +2017,16 @@ public class InfoPanel : MonoBehaviour
                 switch (data.Substring(0, 1))
                 {
                     case "0":
-                        jokerResVal = "A";
+                        rank = "A";
                         break;
                     case "1":
-                        jokerResVal = "J";
+                        rank = "J";
                         break;
                     case "2":
-                        jokerResVal = "Q";
+                        rank = "Q";
                         break;
                     case "3":
-                        jokerResVal = "K";
+                        rank = "K";
                         break;
                 }
                 break;
@@ -2034,22 +2034,22 @@ public class InfoPanel : MonoBehaviour
                 switch (data.Substring(0, 1))
                 {
                     case "0":
-                        jokerResVal = "A";
+                        rank = "A";
                         break;
                     case "1":
-                        jokerResVal = "K";
+                        rank = "K";
                         break;
                     case "2":
-                        jokerResVal = "Q";
+                        rank = "Q";
                         break;
                     case "3":
-                        jokerResVal = "J";
+                        rank = "J";
                         break;
                     case "4":
-                        jokerResVal = "10";
+                        rank = "10";
                         break;
                     case "5":
-                        jokerResVal = "9";
+                        rank = "9";
                         break;
                 }
                 break;
@@ -2057,40 +2057,40 @@ public class InfoPanel : MonoBehaviour
         switch (data.Substring(1, 1))
         {
             case "0":
-                ncSelect = "H";
+                suit = "H";
                 break;
             case "1":
-                ncSelect = "S";
+                suit = "S";
                 break;
             case "2":
-                ncSelect = "D";
+                suit = "D";
                 break;
             case "3":
-                ncSelect = "C";
+                suit = "C";
                 break;
         }
-        return jokerResVal + ncSelect;
+        return rank + suit;
     }
     Sprite JJResultProcess(string resultData)
     {
         Sprite returnImg = null;
         if (resultData.Length == 2)
         {
-            string jokerResVal = string.Empty;
-            string ncSelect = string.Empty;
+            string rank = string.Empty;
+            string suit = string.Empty;
             switch (UIManager.Instance.gameType)
             {
                 case GameUtil.GameType.GameJJ1:
                     switch (resultData.Substring(0, 1))
                     {
                         case "0":
-                            jokerResVal = "J";
+                            rank = "J";
                             break;
                         case "1":
-                            jokerResVal = "Q";
+                            rank = "Q";
                             break;
                         case "2":
-                            jokerResVal = "K";
+                            rank = "K";
                             break;
                     }
                     break;
@@ -2098,16 +2098,16 @@ public class InfoPanel : MonoBehaviour
                     switch (resultData.Substring(0, 1))
                     {
                         case "0":
-                            jokerResVal = "A";
+                            rank = "A";
                             break;
                         case "1":
-                            jokerResVal = "J";
+                            rank = "J";
                             break;
                         case "2":
-                            jokerResVal = "Q";
+                            rank = "Q";
                             break;
                         case "3":
-                            jokerResVal = "K";
+                            rank = "K";
                             break;
                     }
                     break;
@@ -2115,21 +2115,21 @@ public class InfoPanel : MonoBehaviour
             switch (resultData.Substring(1, 1))
             {
                 case "0":
-                    ncSelect = "H";
+                    suit = "H";
                     break;
                 case "1":
-                    ncSelect = "S";
+                    suit = "S";
                     break;
                 case "2":
-                    ncSelect = "D";
+                    suit = "D";
                     break;
                 case "3":
-                    ncSelect = "C";
+                    suit = "C";
                     break;
             }
             foreach (var img in resultImages)
             {
-                if (img.name == jokerResVal + ncSelect)
+                if (img.name == rank + suit)
                 {
                     returnImg = img;
                 }
