@@ -1,4 +1,4 @@
-// LastGameHistory: offered by the first commit, created by nothing in it; added to a test scene.
+// LastGameHistory: a row of the last games; no scene of the program holds one, so the test adds it.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
