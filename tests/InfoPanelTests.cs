@@ -259,7 +259,7 @@ public class InfoPanelTests
 		sfs.AddEventListener (SFSEvent.LOGIN, e => sfs.Send (new JoinRoomRequest ("TC1")));
 		sfs.AddEventListener (SFSEvent.ROOM_JOIN, e => joined = true);
 		sfs.AddEventListener (SFSEvent.EXTENSION_RESPONSE, e => saved += (string)e.Params ["cmd"] == "bet_saved" ? 1 : 0);
-		sfs.Connect ("127.0.0.1", 9933);
+		sfs.Connect ("127.0.0.1", Server.GamePort);
 		DateTime end = DateTime.Now.AddSeconds (120);
 		try {
 			while (saved < count && DateTime.Now < end) {

@@ -173,8 +173,8 @@ public class RuleTests : IClassFixture<InGame>
 		info.gameHistoryLoadingPanel.SetActive (true);
 		info.resultLoadingPanel.SetActive (true);
 		info.historyViewBtn.interactable = info.resultViewBtn.interactable = false;
-		info.StartCoroutine ((IEnumerator)App.Call (info, "loadData", new WWW ("http://127.0.0.1:8045/none")));
-		info.StartCoroutine ((IEnumerator)App.Call (info, "loadResult", new WWW ("http://127.0.0.1:8045/none")));
+		info.StartCoroutine ((IEnumerator)App.Call (info, "loadData", new WWW ("http://127.0.0.1:" + GameServer.Server.HistoryPort + "/none")));
+		info.StartCoroutine ((IEnumerator)App.Call (info, "loadResult", new WWW ("http://127.0.0.1:" + GameServer.Server.HistoryPort + "/none")));
 		app.WaitFor (() => !info.gameHistoryLoadingPanel.activeSelf && !info.resultLoadingPanel.activeSelf, 5, "the loadings' end");
 		Assert.True (info.historyViewBtn.interactable && info.resultViewBtn.interactable);
 		app.Do ("click Canvas/TC1/InfoPanel/Close");
